@@ -1,0 +1,43 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace iClass.UC
+{
+    /// <summary>
+    /// Interaction logic for ucFAQ.xaml
+    /// </summary>
+    public partial class ucFAQ : UserControl
+    {
+        private Expander CurrentExpander = null;
+        private Expander PreviousExpander = null;
+        public ucFAQ()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Each answer's Expanded handler: collapses the answer recorded as open before the sender,
+        /// then records the sender.
+        /// </summary>
+        private void Expander_Expanded(object sender, RoutedEventArgs e)
+        {
+            if (PreviousExpander != null)
+            {
+                if (PreviousExpander != (Expander)sender)
+                {
+                    PreviousExpander = CurrentExpander;
+                    PreviousExpander.IsExpanded = false;
+                }
+
+            }
+            else if (CurrentExpander != null)
+            {
+                PreviousExpander = CurrentExpander;
+                PreviousExpander.IsExpanded = false;
+
+            }
+            // Recorded last, so the next expanded answer collapses this one.
+            CurrentExpander = (Expander)sender;
+        }
+    }
+}
