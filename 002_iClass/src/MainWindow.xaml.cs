@@ -1167,7 +1167,7 @@ namespace iClass
             return 1;
         }
 
-        private async Task<DemoKeyLic> getlicense(string orderId)
+        internal async Task<DemoKeyLic> getlicense(string orderId)
         {
             HttpClient client = new HttpClient();
 

@@ -193,7 +193,7 @@ namespace iClass.Data
         /// <summary>
         /// Unlike runCmd, this accepts a licconnection that is already open.
         /// </summary>
-        public void RunLICCmd(string sCmd)
+        public void RunLICCmd(string sCmd, params SQLiteParameter[] parameters)
         {
             try
             {
@@ -203,6 +203,7 @@ namespace iClass.Data
                 }
                 var cmd = licconnection.CreateCommand();
                 cmd.CommandText = sCmd;
+                cmd.Parameters.AddRange(parameters);
                 cmd.CommandType = CommandType.Text;
                 var result = cmd.ExecuteReader();
                 licconnection.Close();
@@ -219,7 +220,7 @@ namespace iClass.Data
         /// Only the first result set is returned, and null when the statement yields none. Errors
         /// are shown in a message box and then rethrown.
         /// </summary>
-        public DataTable GetData(string sQuery)
+        public DataTable GetData(string sQuery, params SQLiteParameter[] parameters)
         {
             try
             {
@@ -227,6 +228,7 @@ namespace iClass.Data
                 connection.Open();
                 var cmd = connection.CreateCommand();
                 cmd.CommandText = sQuery;
+                cmd.Parameters.AddRange(parameters);
                 cmd.CommandType = CommandType.Text;
                 SQLiteDataAdapter adapter = new SQLiteDataAdapter(cmd);
                 DataSet result = new DataSet();
@@ -246,7 +248,7 @@ namespace iClass.Data
         /// <summary>
         /// Opens without a state check, so licconnection must be closed on entry.
         /// </summary>
-        public DataTable GetLICData(string sQuery)
+        public DataTable GetLICData(string sQuery, params SQLiteParameter[] parameters)
         {
             try
             {
@@ -254,6 +256,7 @@ namespace iClass.Data
                 licconnection.Open();
                 var cmd = licconnection.CreateCommand();
                 cmd.CommandText = sQuery;
+                cmd.Parameters.AddRange(parameters);
                 cmd.CommandType = CommandType.Text;
                 SQLiteDataAdapter adapter = new SQLiteDataAdapter(cmd);
                 DataSet result = new DataSet();

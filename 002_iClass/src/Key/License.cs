@@ -1,4 +1,3 @@
-using iClass.iClassCRService;
 using System.Security.Cryptography;
 using System.Data.SQLite;
 using System.Diagnostics.Eventing.Reader;

@@ -388,7 +388,7 @@ namespace iClass.UC
             }
         }
 
-        string checkPath(string _mediapath)
+        internal static string checkPath(string _mediapath)
         {
             if (string.IsNullOrEmpty(Properties.Settings.Default.fPath))
             {

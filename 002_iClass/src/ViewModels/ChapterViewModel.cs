@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 using iClass.Data;
 using iClass.Lib;
 using iClass.Models;
-using iClass.Pages;
 using Newtonsoft.Json;
 
 namespace iClass.ViewModels

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using iClass.Data;
 using iClass.Models;
-using iClass.Pages;
 
 namespace iClass.ViewModels
 {
