@@ -1309,10 +1309,6 @@ namespace iClass
         }
 
         #endregion Boards List 
-        private void Button_Click(object sender, MouseButtonEventArgs e)
-        {
-        }
-
         private void Image_MouseUp(object sender, MouseButtonEventArgs e)
         {
             PDFViewer pd = new PDFViewer();

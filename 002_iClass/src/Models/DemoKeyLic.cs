@@ -37,6 +37,13 @@ namespace iClass.Models
     public class StandardRel
     {
         /// <summary>
+        /// For the settings serializer, which saves the licence list with its entries.
+        /// </summary>
+        public StandardRel()
+        {
+        }
+
+        /// <summary>
         /// Stores the three values as given, with no checks.
         /// </summary>
         public StandardRel(int _std, int _sub, string _stdcode)
