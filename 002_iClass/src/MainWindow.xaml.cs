@@ -1021,12 +1021,9 @@ namespace iClass
 
         private void ConnectionWindow_RetryConnection(object sender, EventArgs e)
         {
-            if (NetworkStatus.IsAvailable)
+            if (!NetworkStatus.IsAvailable || !NetworkStatus.CheckForInternetConnection())
             {
-                if (NetworkStatus.CheckForInternetConnection())
-                {
-                    ShowConnectionWindow();
-                }
+                ShowConnectionWindow();
             }
         }
 
