@@ -5,7 +5,9 @@ using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 
-// The licence server check asks the address in Settings.URL, here a listener on this machine.
+// The licence server check asks the address in Settings.URL, here a listener on this machine. The
+// tests that change the settings run one after another.
+[Collection("Settings")]
 public class NetworkStatusTests
 {
     [Fact]

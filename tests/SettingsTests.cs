@@ -5,6 +5,7 @@ using Xunit;
 
 // LoadLicense keeps the licence list in the user settings, which the Settings screen lists as
 // packages.
+[Collection("Settings")]
 public class SettingsTests
 {
     [Fact]
