@@ -4,6 +4,7 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Xunit;
@@ -87,18 +88,10 @@ public class ContentTests : IDisposable
             using (ICryptoTransform encryptor = aes.CreateEncryptor())
             {
                 byte[] cipher = encryptor.TransformFinalBlock(content, 0, content.Length);
-                File.WriteAllBytes(file, Concat(aes.IV, cipher));
+                File.WriteAllBytes(file, aes.IV.Concat(cipher).ToArray());
             }
         }
         return file;
-    }
-
-    private static byte[] Concat(byte[] first, byte[] second)
-    {
-        var result = new byte[first.Length + second.Length];
-        first.CopyTo(result, 0);
-        second.CopyTo(result, first.Length);
-        return result;
     }
 
     [Fact]
