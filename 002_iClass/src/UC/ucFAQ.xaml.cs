@@ -16,25 +16,15 @@ namespace iClass.UC
         }
 
         /// <summary>
-        /// Each answer's Expanded handler: collapses the answer recorded as open before the sender,
-        /// then records the sender.
+        /// Each answer's Expanded handler: collapses the answer that was open before the sender,
+        /// unless that is the sender itself, then records the sender.
         /// </summary>
         private void Expander_Expanded(object sender, RoutedEventArgs e)
         {
-            if (PreviousExpander != null)
-            {
-                if (PreviousExpander != (Expander)sender)
-                {
-                    PreviousExpander = CurrentExpander;
-                    PreviousExpander.IsExpanded = false;
-                }
-
-            }
-            else if (CurrentExpander != null)
+            if (CurrentExpander != null && CurrentExpander != (Expander)sender)
             {
                 PreviousExpander = CurrentExpander;
                 PreviousExpander.IsExpanded = false;
-
             }
             // Recorded last, so the next expanded answer collapses this one.
             CurrentExpander = (Expander)sender;
