@@ -73,7 +73,7 @@ public class CustomActionsTests : IDisposable
     [Fact]
     public void TooLittleRamFails()
     {
-        Machine(3071 * 1024, 4, "2400.000");
+        Machine(3072 * 1024, 4, "2400.000");
         var (result, boxes) = Check();
         Assert.False(result);
         Assert.Equal(new[] { "System Requirement: This computer does not have enough RAM (4GB required)." }, boxes);

@@ -62,7 +62,7 @@ public class CustomActions
         {
             ulong ramSize = GetRamSize();
             // The threshold is in MB because GetRamSize returns MB.
-            if (ramSize < 3072UL)
+            if (ramSize < 4096UL)
             {
                 MessageBox.Show("This computer does not have enough RAM (4GB required).",
                     "System Requirement", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
