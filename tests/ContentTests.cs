@@ -58,6 +58,8 @@ public class ContentTests : IDisposable
         Assert.Equal("1 Numbers;2 Shapes;", ChapterRows());
         importer.ImportSQLiteTable("ChapterMaster", Chapters(new object[] { 2, 343, "", "02", "Shapes and Space", 1 }));
         Assert.Equal("1 Numbers;2 Shapes and Space;", ChapterRows());
+        // A row the table refuses (a chapter without a name) reaches the caller.
+        Assert.Throws<SQLiteException>(() => importer.ImportSQLiteTable("ChapterMaster", Chapters(new object[] { 3, 343, "", "03", null, 1 })));
     }
 
     private string ChapterRows()
@@ -107,6 +109,15 @@ public class ContentTests : IDisposable
         string video = Path.Combine(folder, "1.mp4");
         aes.DecryptFile(new[] { file }, new[] { video });
         Assert.Equal(content, File.ReadAllBytes(video));
+    }
+
+    [Fact]
+    public void AnEncryptedStringDecryptsBack()
+    {
+        byte[] key = Enumerable.Range(1, 32).Select(i => (byte)i).ToArray();
+        byte[] iv = new byte[16];
+        string cipher = AesString.Encrypt("Standard 6 ગણિત", key, iv);
+        Assert.Equal("Standard 6 ગણિત", AesString.Decrypt(Convert.FromBase64String(cipher), key, iv));
     }
 
     [Fact]

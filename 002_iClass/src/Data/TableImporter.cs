@@ -42,19 +42,19 @@ namespace iClass.Data
             var schemaTable = GetSchemaTable(tableName);
             CreateTable(schemaTable);
             var dataTable = GetData(tableName, condition);
-            InsertOrUpdateData(tableName, schemaTable, dataTable);
+            InsertOrUpdateData(tableName, schemaTable, dataTable).GetAwaiter().GetResult();
         }
 
 
 
         /// <summary>
         /// Columns come from the local table, so sourcedataTable must contain every local column
-        /// name.
+        /// name. A row that the local table refuses throws to the caller.
         /// </summary>
-        public async void ImportSQLiteTable(string tableName, DataTable sourcedataTable)
+        public void ImportSQLiteTable(string tableName, DataTable sourcedataTable)
         {
             var schemaTable = GetSQLiteSchemaTable(tableName);
-            await InsertOrUpdateData(tableName, schemaTable, sourcedataTable);
+            InsertOrUpdateData(tableName, schemaTable, sourcedataTable).GetAwaiter().GetResult();
         }
 
         private DataTable GetSQLiteSchemaTable(string tableName)
@@ -80,7 +80,8 @@ namespace iClass.Data
                 // TOP 0 fetches column metadata without transferring rows.
                 var command = new SqlCommand($"SELECT TOP 0 * FROM {tableName}", connection);
                 var adapter = new SqlDataAdapter(command);
-                var dataTable = new DataTable();
+                // Named after the table, because GetCreateTableSql creates the table by this name.
+                var dataTable = new DataTable(tableName);
                 adapter.FillSchema(dataTable, SchemaType.Source);
                 return dataTable;
             }
@@ -165,6 +166,8 @@ namespace iClass.Data
                 var command = connection.CreateCommand();
                 foreach (DataRow row in dataTable.Rows)
                 {
+                    // Each row binds its own values on the reused command.
+                    command.Parameters.Clear();
                     command.CommandText = GetInsertOrUpdateSql(tableName, schemaTable, row, command);
                     command.ExecuteNonQuery();
                 }

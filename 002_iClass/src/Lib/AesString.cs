@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -34,7 +35,9 @@ namespace iClass.Lib
                             sw.Write(plainText);
                         // Read only after the writer is disposed, because that flushes the final
                         // padded block into ms; ToArray still works on a closed MemoryStream.
-                        encryptedRes = Encoding.UTF8.GetString(ms.ToArray());
+                        // Base64 keeps every cipher byte, so Decrypt gets them back through
+                        // Convert.FromBase64String.
+                        encryptedRes = Convert.ToBase64String(ms.ToArray());
                     }
                    
                 }

@@ -37,12 +37,12 @@ namespace iClass.ViewModels
             _chapters.Add(chapter);
         }
         /// <summary>
-        /// When checkupdate is set, the refresh is started but not awaited, so the query below can
-        /// run before the refreshed rows are imported.
+        /// When checkupdate is set, the refresh runs to its end before the query below reads the
+        /// chapters.
         /// </summary>
         public ChapterViewModel(int subjectid, BitmapSource source = null, Visibility lockType = Visibility.Hidden, bool checkupdate = false)
         {
-            if (checkupdate) BuildChapterViewModel(subjectid, source, lockType, checkupdate);
+            if (checkupdate) System.Threading.Tasks.Task.Run(() => BuildChapterViewModel(subjectid, source, lockType, checkupdate)).Wait();
 
             // The card tint is the pixel at (5,5) of the subject image. With no image, RGB
             // 53,128,187 is used.
@@ -71,7 +71,7 @@ namespace iClass.ViewModels
                 _chapters.Add(chapter);
             }
         }
-        private  async void BuildChapterViewModel(int subjectid, BitmapSource source = null, Visibility lockType = Visibility.Hidden, bool checkupdate = false)
+        private  async System.Threading.Tasks.Task BuildChapterViewModel(int subjectid, BitmapSource source = null, Visibility lockType = Visibility.Hidden, bool checkupdate = false)
         {
             if (NetworkStatus.IsAvailable)
             {
@@ -98,7 +98,8 @@ namespace iClass.ViewModels
                         {
                             // Media is fetched per chapter id, one request at a time.
                             DataTable dtMedia = await GetDataUpdate("Media", Convert.ToInt32(row["ChapterId"]));
-                            ti.ImportSQLiteTable("MediaFileMaster", dtMedia);
+                            if (dtMedia != null)
+                                ti.ImportSQLiteTable("MediaFileMaster", dtMedia);
                         }
 
 

@@ -53,8 +53,9 @@ namespace iClass.ViewModels
             }
             else
             {
+                // The update runs to its end before the topics are read below.
                 if (checkupdate)
-                    BuildTopicViewModel(ChapterID);
+                    Task.Run(() => BuildTopicViewModel(ChapterID)).Wait();
 
 
                 SQLiteHelper sh = new SQLiteHelper();
@@ -111,8 +112,9 @@ namespace iClass.ViewModels
             }
             else
             {
+                // The update runs to its end before the topics are read below.
                 if (checkupdate)
-                    BuildTopicViewModel(ChapterID);
+                    Task.Run(() => BuildTopicViewModel(ChapterID)).Wait();
 
 
                 SQLiteHelper sh = new SQLiteHelper();
@@ -155,7 +157,7 @@ namespace iClass.ViewModels
             }
         }
 
-        private async void BuildTopicViewModel(int ChapterID)
+        private async Task BuildTopicViewModel(int ChapterID)
         {
             if (NetworkStatus.IsAvailable)
             {
@@ -163,16 +165,16 @@ namespace iClass.ViewModels
                 {
                     TableImporter ti = new TableImporter();
                     DataTable _dataTable = await GetDataUpdate("Topic", ChapterID);
-                    if (_dataTable.Rows.Count > 0)
+                    if (_dataTable != null && _dataTable.Rows.Count > 0)
                     {
                         SQLiteHelper sqlite_obj = new SQLiteHelper();
 
-                        sqlite_obj.runCmd("Delete From TopicMaster Where ChapterID =" + Convert.ToString(ChapterID) + " and topicid in(select mfchapterid from mediafilemaster where filetype = 4)");
+                        sqlite_obj.runCmd("Delete From TopicMaster Where ChapterID =" + Convert.ToString(ChapterID) + " and topicid in(select mftopicid from mediafilemaster where filetype = 4)");
 
                         ti.ImportSQLiteTable("TopicMaster", _dataTable);
 
                         _dataTable = await GetDataUpdate("Media", ChapterID);
-                        if (_dataTable.Rows.Count > 0)
+                        if (_dataTable != null && _dataTable.Rows.Count > 0)
                         {
                             sqlite_obj.runCmd("Delete From MediaFileMaster Where MFChapterID =" + Convert.ToString(ChapterID) + " and filetype = 4");
                             ti.ImportSQLiteTable("MediaFileMaster", _dataTable);
@@ -182,15 +184,25 @@ namespace iClass.ViewModels
             }
         }
 
+        /// <summary>
+        /// Any network or JSON failure returns null, which leaves the local topics as they are.
+        /// </summary>
         private async Task<DataTable> GetDataUpdate(string datakey, int chapterid)
         {
-            string baseAddress = string.Format("http://content-server.example/web.ashx?reqt=20&datakey={0}&dataid={1}", datakey, chapterid);
+            string baseAddress = string.Format("https://content-server.example/web.ashx?reqt=20&datakey={0}&dataid={1}", datakey, chapterid);
 
-            using (var client = new HttpClient())
+            try
             {
-                var result = await client.GetAsync(baseAddress);
-                var jString = await result.Content.ReadAsStringAsync();
-                return (DataTable)JsonConvert.DeserializeObject(jString, typeof(DataTable));
+                using (var client = new HttpClient())
+                {
+                    var result = await client.GetAsync(baseAddress);
+                    var jString = await result.Content.ReadAsStringAsync();
+                    return (DataTable)JsonConvert.DeserializeObject(jString, typeof(DataTable));
+                }
+            }
+            catch (Exception)
+            {
+                return null;
             }
         }
 
