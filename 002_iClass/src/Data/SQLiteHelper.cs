@@ -169,7 +169,7 @@ namespace iClass.Data
 
         /// <summary>
         /// Uses the shared connection, which must be closed on entry because Open throws on an
-        /// already open connection. It is closed again only when the command succeeds.
+        /// already open connection. It is closed again whether the command succeeds or fails.
         /// </summary>
         public void runCmd(string sCmd)
         {
@@ -186,6 +186,10 @@ namespace iClass.Data
             catch (Exception)
             {
                 throw;
+            }
+            finally
+            {
+                connection.Close();
             }
 
         }
@@ -241,6 +245,10 @@ namespace iClass.Data
             {
                 MessageBox.Show(ex.Message);
                 throw;
+            }
+            finally
+            {
+                connection.Close();
             }
 
         }

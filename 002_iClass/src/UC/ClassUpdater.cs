@@ -16,6 +16,8 @@ namespace iClass.UC
             set
             {
                 this._IsUpdateAvailable = value;
+                // The getter reads the child, so the value is kept there too.
+                uc_Updater1.IsUpdateAvailable = value;
             }
         }
         public ClassUpdater()

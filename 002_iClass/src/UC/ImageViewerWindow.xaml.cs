@@ -226,9 +226,16 @@ namespace iClass.UC
                 {
                     isCancelled = true;
                     client.CancelAsync();
-                    if (File.Exists(MediaPath.Replace("/", "\\")))
+                    try
                     {
-                        File.Delete(MediaPath.Replace("/", "\\"));
+                        if (File.Exists(MediaPath.Replace("/", "\\")))
+                        {
+                            File.Delete(MediaPath.Replace("/", "\\"));
+                        }
+                    }
+                    catch (IOException)
+                    {
+                        // Still held by the client: the completion handler deletes it.
                     }
 
                 }

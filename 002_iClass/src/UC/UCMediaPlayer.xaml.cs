@@ -57,6 +57,13 @@ namespace iClass.UC
             timer.Interval = TimeSpan.FromSeconds(1);
             timer.Tick += timer_Tick;
             timer.Start();
+            // The hook and the timers would keep a closed player alive and reacting to keys.
+            Unloaded += (s, e) =>
+            {
+                HookManager.KeyDown -= gkh_KeyDown;
+                timer.Stop();
+                timer1.Enabled = false;
+            };
         }
 
 
@@ -147,7 +154,8 @@ namespace iClass.UC
 
                 }
                 mediaElement1.MediaEnded += MediaElement1_MediaEnded;
-                LoadCurrentMedia(currentMedia);
+                if (mediaList.Count > 0)
+                    LoadCurrentMedia(currentMedia);
             }
             else
             {
@@ -167,8 +175,8 @@ namespace iClass.UC
 
         private void MediaElement1_MediaEnded(object sender, RoutedEventArgs e)
         {
-            //play the next media content
-            if (currentMedia < mediaList.Count - 1)
+            //play the next media content; the built-in video has no list
+            if (mediaList != null && currentMedia < mediaList.Count - 1)
             {
                 currentMedia++;
                 LoadCurrentMedia(currentMedia);
@@ -177,6 +185,8 @@ namespace iClass.UC
 
         private void LoadCurrentMedia(int currmedia)
         {
+            // A download still running for the media shown before is not wanted any more.
+            CancelDownload();
             string sSource = "IClass-Edge";
             string sLog = "AppLog";
             if (!EventLog.SourceExists(sSource))
@@ -283,11 +293,15 @@ namespace iClass.UC
                     {
                         if (File.Exists(System.IO.Path.Combine(path, _mediapath)))
                         {
-                            DateTime DtCreatedOn = mediaList[currentMedia].CreatedOn;
-                            FileInfo fi = new FileInfo(System.IO.Path.Combine(path, _mediapath));
-                            if (fi.CreationTime.Date < mediaList[currentMedia].CreatedOn.Date)
+                            // A single file given by path has no list, and no date to compare.
+                            if (mediaList != null)
                             {
-                                fi.Delete();
+                                DateTime DtCreatedOn = mediaList[currentMedia].CreatedOn;
+                                FileInfo fi = new FileInfo(System.IO.Path.Combine(path, _mediapath));
+                                if (fi.CreationTime.Date < mediaList[currentMedia].CreatedOn.Date)
+                                {
+                                    fi.Delete();
+                                }
                             }
                             return System.IO.Path.Combine(path, _mediapath);
                         }
@@ -337,7 +351,8 @@ namespace iClass.UC
             client.DownloadProgressChanged += client_DownloadProgressChanged;
             client.DownloadFileCompleted += client_DownloadFileCompleted;
             isCancelled = false;
-            client.DownloadFileAsync(new Uri(@"http://contentstore.example/media/en/" + mediapath), MediaPath);
+            // The target path rides along, so the completion handles its own file.
+            client.DownloadFileAsync(new Uri(@"http://contentstore.example/media/en/" + mediapath), MediaPath, MediaPath);
 
         }
         private void DirectoryCreate(string destDirName, bool copySubDirs)
@@ -368,8 +383,15 @@ namespace iClass.UC
                 {
                     isCancelled = true;
                     client.CancelAsync();
-                    if (File.Exists(MediaPath.Replace(@"/", @"\")))
-                        File.Delete(MediaPath.Replace(@"/", @"\"));
+                    try
+                    {
+                        if (File.Exists(MediaPath.Replace(@"/", @"\")))
+                            File.Delete(MediaPath.Replace(@"/", @"\"));
+                    }
+                    catch (IOException)
+                    {
+                        // Still held by the client: the completion handler deletes it.
+                    }
                 }
             }
         }
@@ -377,20 +399,22 @@ namespace iClass.UC
         {
             try
             {
-                if (isCancelled)
+                string downloaded = ((string)e.UserState).Replace(@"/", @"\");
+                // A download replaced by another one (next or back) is cancelled too.
+                if (isCancelled || sender != client)
                 {
-                    File.Delete(MediaPath.Replace(@"/", @"\"));
+                    File.Delete(downloaded);
                 }
                 else if (e.Error != null)
                 {
-                    File.Delete(MediaPath.Replace(@"/", @"\"));
+                    File.Delete(downloaded);
                 }
                 else
                 {
                     AES4ALL crp = new AES4ALL();
                     string outfile = System.IO.Path.GetTempPath()
                                     + Convert.ToString(currentMedia + 1) + ".mp4";
-                    crp.DecryptFile(new string[] { MediaPath.Replace(@"/", @"\") }, new string[] { outfile });
+                    crp.DecryptFile(new string[] { downloaded }, new string[] { outfile });
                     mediaElement1.Source = new Uri(outfile);
                     tempFiles.Add(outfile);
                     if (!mediaclosing)
@@ -557,7 +581,7 @@ namespace iClass.UC
 
         private void btnNext_Click(object sender, RoutedEventArgs e)
         {
-            if (currentMedia < mediaList.Count - 1)
+            if (mediaList != null && currentMedia < mediaList.Count - 1)
             {
                 currentMedia++;
                 LoadCurrentMedia(currentMedia);

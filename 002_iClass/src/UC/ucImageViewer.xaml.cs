@@ -41,6 +41,15 @@ namespace iClass.UC
             _activityTimer.Start();
             totalPages.Text = _totalPages.ToString();
             this.DataContext = this;
+            // The global hook and the running timer would keep a closed viewer alive and turning
+            // pages.
+            Unloaded += (s, e) =>
+            {
+                Gma.UserActivityMonitor.HookManager.KeyDown -= gkh_KeyDown;
+                Gma.UserActivityMonitor.HookManager.KeyDown -= HookManager_KeyDown;
+                Gma.UserActivityMonitor.HookManager.MouseMove -= HookManager_MouseMove;
+                _activityTimer.Stop();
+            };
         }
 
         private void ActivityTimer_Tick(object sender, EventArgs e)
@@ -156,6 +165,7 @@ namespace iClass.UC
                 {
                     _totalPages = imagearray.Count;
                     imgindex = imageindex;
+                    _currentSection = imageindex / _pageSize;
                     UpdatePagination();
                     UpdateImage(imageindex);
                 }
@@ -248,7 +258,7 @@ namespace iClass.UC
                     _currentSection--;
                     UpdatePagination();
                 }
-                UpdateMemImage(imgindex);
+                if (memArray != null) UpdateMemImage(imgindex); else UpdateImage(imgindex);
             }
         }
 
@@ -288,7 +298,8 @@ namespace iClass.UC
 
         private void BtnNext_Click(object sender, RoutedEventArgs e)
         {
-            // The upper bound comes from _totalPages, which loadMemImage sets from memArray.Count.
+            // The upper bound comes from _totalPages, which loadMemImage or loadImage sets from the
+            // page count.
             if (imgindex < _totalPages - 1)
             {
                 imgindex++;
@@ -298,7 +309,7 @@ namespace iClass.UC
                     UpdatePagination();
                 }
                 
-                UpdateMemImage(imgindex);
+                if (memArray != null) UpdateMemImage(imgindex); else UpdateImage(imgindex);
             }
         }
 
@@ -336,8 +347,8 @@ namespace iClass.UC
         }
 
         /// <summary>
-        /// _totalPages and the page buttons are rebuilt on every call. _currentSection is kept, so
-        /// the caller must already have it in step with imageindex.
+        /// _totalPages and the page buttons are rebuilt on every call, for the group of ten that
+        /// holds imageindex.
         /// </summary>
         internal void loadMemImage(int imageindex)
         {
@@ -347,6 +358,7 @@ namespace iClass.UC
                 {
                     _totalPages = memArray.Count;
                     imgindex = imageindex;
+                    _currentSection = imageindex / _pageSize;
                     UpdatePagination();
                     UpdateMemImage(imageindex);
                 }
@@ -427,7 +439,7 @@ namespace iClass.UC
             if (button != null && int.TryParse(button.Content.ToString(), out int pageNumber))
             {
                 imgindex = pageNumber - 1;
-                UpdateMemImage(imgindex);
+                if (memArray != null) UpdateMemImage(imgindex); else UpdateImage(imgindex);
             }
         }
     }

@@ -92,7 +92,7 @@ namespace iClass.ViewModels
                 _subjects.Add(new SubjectModel() { StandardID = 115, SubjectName = "ગુજરાતી", SubjectID = 268, SubjectImagePath = @"/Assets/Subjects/Guj.png" });
                 _subjects.Add(new SubjectModel() { StandardID = 115, SubjectName = "મારી આસપાસની દુનિયા", SubjectID = 269, SubjectImagePath = @"/Assets/Subjects/WAU.png" });
                 _subjects.Add(new SubjectModel() { StandardID = 115, SubjectName = "ગણિત", SubjectID = 270, SubjectImagePath = @"/Assets/Subjects/Math.png" });
-                _subjects.Add(new SubjectModel() { StandardID = 114, SubjectName = "MY 2ND STEP TO ENGLISH", SubjectID = 272, SubjectImagePath = @"/Assets/Subjects/English.png" });
+                _subjects.Add(new SubjectModel() { StandardID = 115, SubjectName = "MY 2ND STEP TO ENGLISH", SubjectID = 272, SubjectImagePath = @"/Assets/Subjects/English.png" });
             }
             else if (standardid == 153)
             {
