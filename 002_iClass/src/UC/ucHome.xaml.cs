@@ -191,7 +191,7 @@ namespace iClass.UC
                     // currently shown.
                     if (!string.IsNullOrEmpty(currentProductLink))
                     {
-                        Process.Start(new ProcessStartInfo(currentProductLink));
+                        OpenUrl(currentProductLink);
                     }
                 };
 
