@@ -58,8 +58,10 @@ public class ContentTests : IDisposable
         Assert.Equal("1 Numbers;2 Shapes;", ChapterRows());
         importer.ImportSQLiteTable("ChapterMaster", Chapters(new object[] { 2, 343, "", "02", "Shapes and Space", 1 }));
         Assert.Equal("1 Numbers;2 Shapes and Space;", ChapterRows());
-        // A row the table refuses (a chapter without a name) reaches the caller.
-        Assert.Throws<SQLiteException>(() => importer.ImportSQLiteTable("ChapterMaster", Chapters(new object[] { 3, 343, "", "03", null, 1 })));
+        // A failed import (here a source without one of the local columns) reaches the caller.
+        DataTable withoutIsActive = Chapters(new object[] { 3, 343, "", "03", "Measures", 1 });
+        withoutIsActive.Columns.Remove("IsActive");
+        Assert.Throws<ArgumentException>(() => importer.ImportSQLiteTable("ChapterMaster", withoutIsActive));
     }
 
     private string ChapterRows()
