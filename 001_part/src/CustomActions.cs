@@ -1,11 +1,6 @@
-using Microsoft.Win32;
 using System;
 using System.IO;
 using System.Management;
-using System.Management.Instrumentation;
-using System.Reflection.Emit;
-using System.Runtime;
-using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 
 public class CustomActions

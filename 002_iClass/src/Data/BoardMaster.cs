@@ -1,5 +1,3 @@
-using System.Data.SQLite;
-
 namespace iClass.Data
 {
     /// <summary>

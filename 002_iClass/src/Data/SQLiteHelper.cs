@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
-using System.Runtime.Remoting.Contexts;
-using System.Security.Cryptography;
 using System.Windows;
 
 namespace iClass.Data

@@ -2,15 +2,12 @@ using iClass.Data;
 using iClass.Lib;
 using iClass.Models;
 using iClass.Properties;
-using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
-using System.Diagnostics.Eventing.Reader;
 using System.IO;
-using System.IO.Pipes;
 using System.Net;
 using System.Windows;
 using System.Windows.Controls;
@@ -20,7 +17,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Gma.UserActivityMonitor;
-using System.Threading;
 
 
 namespace iClass.UC
