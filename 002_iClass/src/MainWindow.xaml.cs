@@ -488,7 +488,7 @@ namespace iClass
                 topicid));
                 if (dtVideo.Rows.Count > 0)
                 {
-                    MediaPlayerWindow win = new MediaPlayerWindow(Convert.ToInt32(topicid));
+                    MediaPlayerWindow win = new MediaPlayerWindow(topicid);
                     this.Visibility = Visibility.Hidden;
                     try
                     {
@@ -518,7 +518,7 @@ namespace iClass
             if (topicid > 0)
             {
                 List<string> images = helper.GetData(string.Format("Select MFPath from mediafilemaster where MFTopicId ={0} and FileCategory=208",
-                    Convert.ToString(topicid))).AsEnumerable().Select(row => row.Field<string>(0)).ToList();
+                    topicid)).AsEnumerable().Select(row => row.Field<string>(0)).ToList();
 
                 if (images != null)
                 {
@@ -974,20 +974,20 @@ namespace iClass
                         BoardList = Properties.Settings.Default.BoardList;
                         if (BoardList == null)
                         {
-                            Task<string> tResultBoardList = GetBMSList(Convert.ToString(0));
+                            Task<string> tResultBoardList = GetBMSList("0");
                             BoardList = JsonConvert.DeserializeObject<List<BoardMaster>>(tResultBoardList.Result);
                             Properties.Settings.Default.BoardList = BoardList;
                             Properties.Settings.Default.Save();
                         }
 
                         StandardList = Properties.Settings.Default.StandardList;
-                        Task<string> tResultStandardList = GetBMSList(Convert.ToString(1));
+                        Task<string> tResultStandardList = GetBMSList("1");
                         StandardList = JsonConvert.DeserializeObject<List<StandardMaster>>(tResultStandardList.Result);
                         Properties.Settings.Default.StandardList = StandardList;
                         Properties.Settings.Default.Save();
 
                         SubjectList = Properties.Settings.Default.SubjectList;
-                        Task<string> tResultSubjectList = GetBMSList(Convert.ToString(2));
+                        Task<string> tResultSubjectList = GetBMSList("2");
                         SubjectList = JsonConvert.DeserializeObject<List<SubjectMaster>>(tResultSubjectList.Result);
                         Properties.Settings.Default.SubjectList = SubjectList;
                         Properties.Settings.Default.Save();

@@ -158,7 +158,7 @@ namespace iClass.UC
                 //setup media player
                 mediaElement1.MediaEnded += MediaElement1_MediaEnded;
                 //prepare url of the media
-                string _path = @AppDomain.CurrentDomain.BaseDirectory + @"STD_08 CHAP_01 ENG MED.mp4";
+                string _path = AppDomain.CurrentDomain.BaseDirectory + @"STD_08 CHAP_01 ENG MED.mp4";
                 mediaElement1.Source = new Uri(_path);
                 mediaElement1.Play();
                 isplaying = true;
@@ -228,7 +228,7 @@ namespace iClass.UC
                     else
                     {
                         //Show message to start Internet connection.
-                        Window win = Application.Current.MainWindow as Window;
+                        Window win = Application.Current.MainWindow;
                         ucMessageBox ucmsgbox = new ucMessageBox(win, "Content Info", "Content not found on system. \nTo download the content you will be required Internet Connection.\nAvail the Internet Connection and try again.", "Internet Required");
                         ucmsgbox.ShowDialog();
                         if (MediaClosed != null)
@@ -240,7 +240,7 @@ namespace iClass.UC
                 else
                 {
                     //Show message to start network connection to Internet
-                    Window win = Application.Current.MainWindow as Window;
+                    Window win = Application.Current.MainWindow;
                     ucMessageBox ucmsgbox = new ucMessageBox(win, "Content Info", "Content not found on system. \nTo download the content you will be required a Internet enabled Network Connection.\nAvail the Internet Connection and try again.", "Network Required");
                     ucmsgbox.ShowDialog();
                     if (MediaClosed != null)
@@ -366,8 +366,8 @@ namespace iClass.UC
 
         private void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            double bytesIn = double.Parse(e.BytesReceived.ToString());
-            double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
+            double bytesIn = e.BytesReceived;
+            double totalBytes = e.TotalBytesToReceive;
             double percentage = bytesIn / totalBytes * 100;
             UpdateProgress(percentage);
         }

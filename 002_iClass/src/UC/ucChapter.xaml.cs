@@ -33,7 +33,7 @@ namespace iClass.UC
         {
             get
             {
-                return Convert.ToString(chapterName.Text);
+                return chapterName.Text;
             }
         }
     }

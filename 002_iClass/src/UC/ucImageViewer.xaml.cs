@@ -209,7 +209,7 @@ namespace iClass.UC
                     myBitmapImage.CacheOption = BitmapCacheOption.OnLoad;
                     myBitmapImage.StreamSource = fs;
                     myBitmapImage.EndInit();
-                    imageV.Source = myBitmapImage as BitmapImage;
+                    imageV.Source = myBitmapImage;
                 }
                 currentPageIndex.Text = (imgindex + 1).ToString();
                 SelectButton();
@@ -232,7 +232,7 @@ namespace iClass.UC
                     image.StreamSource = memArray[imageindex];
                     image.CacheOption = BitmapCacheOption.OnLoad;
                     image.EndInit();
-                    imageV.Source = image as BitmapImage;
+                    imageV.Source = image;
 
                     currentPageIndex.Text = (imgindex + 1).ToString();
                     SelectButton();

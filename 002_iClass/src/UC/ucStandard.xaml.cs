@@ -13,7 +13,7 @@ namespace iClass.UC
         public event RoutedEventHandler StandardClick;
         public string StandardName
         {
-            get { return Convert.ToString(txtStandard.Text); }
+            get { return txtStandard.Text; }
         }
         public ucStandard()
         {

@@ -17,7 +17,7 @@ namespace iClass.UC {
 
         public string SubjectName
         {
-            get { return Convert.ToString(subjectName.Text); }
+            get { return subjectName.Text; }
         }
 
         public BitmapSource SubjectImage { 

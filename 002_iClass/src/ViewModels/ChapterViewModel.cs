@@ -30,8 +30,8 @@ namespace iClass.ViewModels
         {
             _chapters = new ObservableCollection<ChapterModel>();
             ChapterModel chapter = new ChapterModel();
-            chapter.ChapterID = Convert.ToInt32(99999);
-            chapter.ChapterName = Convert.ToString("Decimals");
+            chapter.ChapterID = 99999;
+            chapter.ChapterName = "Decimals";
             chapter.ChapterNumber = "Chapter 06";
 
             _chapters.Add(chapter);

@@ -41,12 +41,12 @@ namespace iClass.ViewModels
                 _topics = new ObservableCollection<TopicModel>();
                 TopicModel physicstopicbank = new TopicModel()
                 {
-                    TopicID = Convert.ToInt32(9999),
-                    TopicName = Convert.ToString("Decimals"),
+                    TopicID = 9999,
+                    TopicName = "Decimals",
                     TopicNumber = "Topic 01",
-                    VideoPath = Convert.ToString(Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.mp4")),
+                    VideoPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.mp4"),
                     VButtonVisibility = Visibility.Visible,
-                    SWFPath = Convert.ToString(Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.swf")),
+                    SWFPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.swf"),
                     SButtonVisibility = Visibility.Visible,
                 };
                 _topics.Add(physicstopicbank);
@@ -66,7 +66,7 @@ namespace iClass.ViewModels
                 {
                     TopicModel topic = new TopicModel();
                     topic.TopicID = Convert.ToInt32(row["TopicID"]);
-                    topic.TopicName = string.Format("{0}", Convert.ToString(row["TopicName"]));
+                    topic.TopicName = Convert.ToString(row["TopicName"]);
                     topic.TopicNumber = "Topic " + Convert.ToString(row["TopicNumber"]);
                     DataTable dtmedia = sh.GetData("Select * From Mediafilemaster where MFTopicID = " + Convert.ToString(row["TopicID"]));
                     foreach (DataRow rw in dtmedia.Rows)
@@ -100,12 +100,12 @@ namespace iClass.ViewModels
                 _topics = new ObservableCollection<TopicModel>();
                 TopicModel physicstopicbank = new TopicModel()
                 {
-                    TopicID = Convert.ToInt32(9999),
-                    TopicName = Convert.ToString("Decimals"),
+                    TopicID = 9999,
+                    TopicName = "Decimals",
                     TopicNumber = "Topic 01",
-                    VideoPath = Convert.ToString(Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.mp4")),
+                    VideoPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.mp4"),
                     VButtonVisibility = Visibility.Visible,
-                    SWFPath = Convert.ToString(Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.swf")),
+                    SWFPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.swf"),
                     SButtonVisibility = ShowBoardWork,
                 };
                 _topics.Add(physicstopicbank);
@@ -125,7 +125,7 @@ namespace iClass.ViewModels
                 {
                     TopicModel topic = new TopicModel();
                     topic.TopicID = Convert.ToInt32(row["TopicID"]);
-                    topic.TopicName = string.Format("{0}", Convert.ToString(row["TopicName"]));
+                    topic.TopicName = Convert.ToString(row["TopicName"]);
                     topic.TopicNumber = "Topic " + Convert.ToString(row["TopicNumber"]);
                     DataTable dtmedia = sh.GetData("Select * From Mediafilemaster where MFTopicID = " + Convert.ToString(row["TopicID"]));
                     foreach (DataRow rw in dtmedia.Rows)
