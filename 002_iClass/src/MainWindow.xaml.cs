@@ -548,8 +548,7 @@ namespace iClass
             int topicid = (int)topicItem.Tag;
             if (!string.IsNullOrEmpty(publication) && topicid == 9999)
             {
-                Player sWPlayer = new Player();
-                sWPlayer = new Player(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory,
+                Player sWPlayer = new Player(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory,
                 "01_GBEM_05_MATH_06_DECIMALS.swf"), false);
                 this.Visibility = Visibility.Hidden;
                 sWPlayer.ShowDialog();

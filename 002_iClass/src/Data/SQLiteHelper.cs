@@ -177,7 +177,7 @@ namespace iClass.Data
                 var cmd = connection.CreateCommand();
                 cmd.CommandText = sCmd;
                 cmd.CommandType = CommandType.Text;
-                var result = cmd.ExecuteReader();
+                cmd.ExecuteReader();
                 connection.Close();
 
             }
@@ -207,7 +207,7 @@ namespace iClass.Data
                 cmd.CommandText = sCmd;
                 cmd.Parameters.AddRange(parameters);
                 cmd.CommandType = CommandType.Text;
-                var result = cmd.ExecuteReader();
+                cmd.ExecuteReader();
                 licconnection.Close();
 
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
-using System.Threading.Tasks;
 using System.IO;
 using System.Data.SqlClient;
 
@@ -42,7 +41,7 @@ namespace iClass.Data
             var schemaTable = GetSchemaTable(tableName);
             CreateTable(schemaTable);
             var dataTable = GetData(tableName, condition);
-            InsertOrUpdateData(tableName, schemaTable, dataTable).GetAwaiter().GetResult();
+            InsertOrUpdateData(tableName, schemaTable, dataTable);
         }
 
 
@@ -54,7 +53,7 @@ namespace iClass.Data
         public void ImportSQLiteTable(string tableName, DataTable sourcedataTable)
         {
             var schemaTable = GetSQLiteSchemaTable(tableName);
-            InsertOrUpdateData(tableName, schemaTable, sourcedataTable).GetAwaiter().GetResult();
+            InsertOrUpdateData(tableName, schemaTable, sourcedataTable);
         }
 
         private DataTable GetSQLiteSchemaTable(string tableName)
@@ -158,7 +157,7 @@ namespace iClass.Data
             }
         }
 
-        private async Task InsertOrUpdateData(string tableName, DataTable schemaTable, DataTable dataTable)
+        private void InsertOrUpdateData(string tableName, DataTable schemaTable, DataTable dataTable)
         {
             using (var connection = new SQLiteConnection(sqliteConnectionString))
             {
@@ -187,10 +186,6 @@ namespace iClass.Data
                 columns += $"{column.ColumnName}, ";
                 values += $"@{column.ColumnName}, ";
                 SQLiteParameter parameter = new SQLiteParameter($"@{column.ColumnName}", column.DataType);
-                if(column.DataType.Name == "DateTime")
-                {
-                    parameter.Value = "NULL";
-                }
                 // Values are bound as parameters, so quotes in the data cannot alter the SQL.
                 // Column names are still pasted in directly.
                 parameter.Value = dataRow[column.ColumnName];

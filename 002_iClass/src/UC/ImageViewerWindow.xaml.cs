@@ -58,7 +58,6 @@ namespace iClass.UC
             foreach (mediacontent item in imagearray)
             {
                 MediaPath = checkPath(item.MFPath.Trim(),item.CreatedOn);
-                string MediaPathFile = new FileInfo(MediaPath).Name;
 
                 if (File.Exists(MediaPath.Replace("/", "\\")))
                 {
@@ -113,7 +112,6 @@ namespace iClass.UC
             foreach (string item in imagearray)
             {
                 MediaPath = checkPath(item.Trim());
-                string MediaPathFile = new FileInfo(MediaPath).Name;
 
                 if (File.Exists(MediaPath.Replace("/", "\\")))
                 {
@@ -267,8 +265,6 @@ namespace iClass.UC
         {
             currentdownloadcnt = currentdownloadcnt + 1;
 
-            string MediaPathFile = new FileInfo(MediaPath).Name;
-
             if (isCancelled)
             {
                 if (File.Exists(MediaPath.Replace("/", "\\")))
@@ -290,7 +286,6 @@ namespace iClass.UC
             else
             {
                 AES4ALL aESHelper = new AES4ALL();
-                string SaveFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", MediaPathFile);
                 MemoryStream data = aESHelper.DecryptMemStream(new string[] { MediaPath.Replace("/", "\\") });
                 if (data != null)
                 {

@@ -190,7 +190,7 @@ namespace iClass.UC
                 EventLog.CreateEventSource(sSource, sLog);
             }
             //get chapter name and topic name
-            DataTable dtChapTopics = helper.GetData($@"Select SubjectStandardid, CM.ChapterID, Chapternumber,ChapterName,TopicID, TopicNumber,TopicName, (Select Count(*) from mediafilemaster MF where MF.[StandardSubjectMapID] = CM.SubjectStandardid and MF.FileType=4) as cnt from chaptermaster CM inner join TopicMaster TM ON CM.ChapterID = TM.ChapterID where CM.chapterid = {mediaList[currmedia].chapterid} and TM.TopicID = {mediaList[currmedia].topicid}");
+            helper.GetData($@"Select SubjectStandardid, CM.ChapterID, Chapternumber,ChapterName,TopicID, TopicNumber,TopicName, (Select Count(*) from mediafilemaster MF where MF.[StandardSubjectMapID] = CM.SubjectStandardid and MF.FileType=4) as cnt from chaptermaster CM inner join TopicMaster TM ON CM.ChapterID = TM.ChapterID where CM.chapterid = {mediaList[currmedia].chapterid} and TM.TopicID = {mediaList[currmedia].topicid}");
             MediaPath = checkPath(mediaList[currmedia].MFPath.Trim());
             string filename = new FileInfo(MediaPath).Name;
             if (File.Exists(MediaPath.Replace(@"/", @"\")))
@@ -292,7 +292,6 @@ namespace iClass.UC
                             // A single file given by path has no list, and no date to compare.
                             if (mediaList != null)
                             {
-                                DateTime DtCreatedOn = mediaList[currentMedia].CreatedOn;
                                 FileInfo fi = new FileInfo(System.IO.Path.Combine(path, _mediapath));
                                 if (fi.CreationTime.Date < mediaList[currentMedia].CreatedOn.Date)
                                 {
@@ -316,7 +315,6 @@ namespace iClass.UC
             catch (Exception)
             {
                 List<String> _datapath = new List<string>();
-                _datapath = new List<string>();
                 _datapath.Add(AppDomain.CurrentDomain.BaseDirectory);
                 Settings.Default.DataPath = _datapath;
                 Settings.Default.Save();

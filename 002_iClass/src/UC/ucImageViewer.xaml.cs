@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using Cursors = System.Windows.Input.Cursors;
 
@@ -142,12 +141,6 @@ namespace iClass.UC
                             pw.Close();
                         }
                     }
-                    DoubleAnimation blurAnimation = new DoubleAnimation
-                    {
-                        From = 0,
-                        To = 5, // Tweak the value as needed
-                        Duration = TimeSpan.FromSeconds(1)
-                    };
                     // This rebuilds the page buttons for the updated section and shows the page.
                     // After Escape has cleared memArray, loadMemImage does nothing.
                     loadMemImage(imgindex);
@@ -410,13 +403,6 @@ namespace iClass.UC
                 Cursor = null;
             }
 
-
-            DoubleAnimation blurAnimation = new DoubleAnimation
-            {
-                From = 0,
-                To = 5, // Tweak the value as needed
-                Duration = TimeSpan.FromSeconds(1)
-            };
 
             loadMemImage(imgindex);
         }

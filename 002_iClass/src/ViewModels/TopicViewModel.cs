@@ -60,7 +60,7 @@ namespace iClass.ViewModels
 
                 SQLiteHelper sh = new SQLiteHelper();
                 _topics = new ObservableCollection<TopicModel>();
-                DataTable up=sh.GetData("Update TopicMaster set CreatedON = NULL, UpdatedON = NULL");
+                sh.GetData("Update TopicMaster set CreatedON = NULL, UpdatedON = NULL");
                 DataTable dt = sh.GetData(string.Format("Select * From TopicMaster Where IsActive={0} and TopicID in(Select MFTopicID From mediafilemaster where FileCategory<>9 and FileCategory<>7) and ChapterID = {1} Order By TopicNumber", true, Convert.ToString(ChapterID)));
                 foreach (DataRow row in dt.Rows)
                 {
@@ -119,7 +119,7 @@ namespace iClass.ViewModels
 
                 SQLiteHelper sh = new SQLiteHelper();
                 _topics = new ObservableCollection<TopicModel>();
-                DataTable up = sh.GetData("Update TopicMaster set CreatedON = NULL, UpdatedON = NULL");
+                sh.GetData("Update TopicMaster set CreatedON = NULL, UpdatedON = NULL");
                 DataTable dt = sh.GetData(string.Format("Select * From TopicMaster Where IsActive={0} and TopicID in(Select MFTopicID From mediafilemaster where FileCategory<>9 and FileCategory<>7) and ChapterID = {1} Order By TopicNumber", true, Convert.ToString(ChapterID)));
                 foreach (DataRow row in dt.Rows)
                 {
