@@ -322,7 +322,7 @@ namespace iClass
                     SettingStackPanel.Visibility = Visibility.Collapsed;
                     mainScrollViewer.ScrollToHome();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
                 standardItem.IsEnabled = true;
@@ -382,7 +382,7 @@ namespace iClass
                         }
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
                 subjectItem.IsEnabled = true;
@@ -494,7 +494,7 @@ namespace iClass
                     {
                         win.ShowDialog();
                     }
-                    catch (Exception ex) { this.Visibility = Visibility.Visible; }
+                    catch (Exception) { this.Visibility = Visibility.Visible; }
                 }
                 else
                 {
@@ -531,7 +531,7 @@ namespace iClass
                         {
                             win.ShowDialog();
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                         }
                         this.Visibility = Visibility.Visible;
@@ -592,7 +592,7 @@ namespace iClass
                                 win.ShowDialog();
                                 win = null;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                             }
                             finally
@@ -663,7 +663,7 @@ namespace iClass
                     frm = null;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             this.Visibility = Visibility.Visible;
@@ -695,7 +695,7 @@ namespace iClass
                     frm = null;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             this.Visibility = Visibility.Visible;
@@ -726,7 +726,7 @@ namespace iClass
                     frm = null;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             this.Visibility = Visibility.Visible;
@@ -756,7 +756,7 @@ namespace iClass
                     frm = null;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             this.Visibility = Visibility.Visible;
@@ -786,7 +786,7 @@ namespace iClass
                     frm = null;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             this.Visibility = Visibility.Visible;
@@ -816,7 +816,7 @@ namespace iClass
                     frm = null;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             this.Visibility = Visibility.Visible;
@@ -991,7 +991,7 @@ namespace iClass
                         Properties.Settings.Default.SubjectList = SubjectList;
                         Properties.Settings.Default.Save();
                     }
-                    catch(Exception ex) { }
+                    catch (Exception) { }
                     #endregion Board Standard Subject Lists.
                     
                     #region Load Analytics Data
@@ -1298,7 +1298,7 @@ namespace iClass
                 string response = await result.Content.ReadAsStringAsync();
                 return response;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -1334,7 +1334,7 @@ namespace iClass
                     frm = null;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             this.Visibility = Visibility.Visible;
@@ -1363,7 +1363,7 @@ namespace iClass
                     frm = null;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             this.Visibility = Visibility.Visible;

@@ -164,7 +164,7 @@ namespace iClass.UC
                 }
                 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 
             }
@@ -356,7 +356,7 @@ namespace iClass.UC
                     UpdateMemImage(imageindex);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 
             }

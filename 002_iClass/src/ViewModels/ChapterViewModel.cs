@@ -122,7 +122,7 @@ namespace iClass.ViewModels
                     return (DataTable)JsonConvert.DeserializeObject(jString, typeof(DataTable));
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -159,7 +159,7 @@ namespace iClass.ViewModels
                     color = Color.FromRgb(pixels[2], pixels[1], pixels[0]);
                     
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     //dummy catch
                 }
