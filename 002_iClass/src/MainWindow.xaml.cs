@@ -458,7 +458,6 @@ namespace iClass
             lblMedium.Visibility = Visibility.Visible;
             stdArrow.Visibility = Visibility.Visible;
             lblStandard.Visibility = Visibility.Visible;
-            stdArrow.Visibility = Visibility.Visible;
             SubjectViewer.Visibility = Visibility.Visible;
         }
         #endregion Course and standards.
@@ -845,7 +844,6 @@ namespace iClass
             lblSubject.Visibility = Visibility.Visible;
             exChapter.Visibility = Visibility.Visible;
             ChapterViewer.Visibility = Visibility.Visible;
-            subArrow.Visibility = Visibility.Visible;
         }
 
         private void lblChapter_MouseUp(object sender, MouseButtonEventArgs e)
@@ -859,7 +857,6 @@ namespace iClass
             lblSubject.Visibility = Visibility.Visible;
             chapArrow.Visibility = Visibility.Visible;
             lblChapter.Visibility = Visibility.Visible;
-            chapArrow.Visibility = Visibility.Visible;
             exTopic.Visibility = Visibility.Visible;
             TopicViewer.Visibility = Visibility.Visible;
         }
