@@ -233,8 +233,8 @@ namespace iClass
                    "pack://application:,,,/Assets/Subjects/i notebook 1.png"));
                 chapresimg2.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(
                    "pack://application:,,,/Assets/Subjects/imentor-guj.png"));
-                chapresgrid1.Tag = 205;
-                chapresgrid2.Tag = 207;
+                chapresgrid1.Tag = (int)RecordType.INotebook;
+                chapresgrid2.Tag = (int)RecordType.IMentor;
             }
             else if (courseTag == "25")
             {
@@ -245,8 +245,8 @@ namespace iClass
                    "pack://application:,,,/Assets/Subjects/I-MENTOR-QR.png"));
                 chapresimg2.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(
                    "pack://application:,,,/Assets/Subjects/I-Class-Buddy.png"));
-                chapresgrid1.Tag = 201;
-                chapresgrid2.Tag = 202;
+                chapresgrid1.Tag = (int)RecordType.IMentorQ;
+                chapresgrid2.Tag = (int)RecordType.IClassBuddy;
             }
             if (standardCards != null)
             {
@@ -436,8 +436,8 @@ namespace iClass
                    "pack://application:,,,/Assets/Subjects/i notebook 1.png"));
                 chapresimg2.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(
                     "pack://application:,,,/Assets/Subjects/imentor-guj.png"));
-                chapresgrid1.Tag = 205;
-                chapresgrid2.Tag = 207;
+                chapresgrid1.Tag = (int)RecordType.INotebook;
+                chapresgrid2.Tag = (int)RecordType.IMentor;
             }
             else if (lblMedium.Tag.ToString() == "25")
             {
@@ -446,8 +446,8 @@ namespace iClass
                     "pack://application:,,,/Assets/Subjects/I-MENTOR-QR.png"));
                 chapresimg2.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(
                     "pack://application:,,,/Assets/Subjects/I-Class-Buddy.png"));
-                chapresgrid1.Tag = 201;
-                chapresgrid2.Tag = 202;
+                chapresgrid1.Tag = (int)RecordType.IMentorQ;
+                chapresgrid2.Tag = (int)RecordType.IClassBuddy;
             }
         }
 
