@@ -565,17 +565,17 @@ namespace iClass
 
                     foreach (DataRow row in dtSwf.Rows)
                     {
-                        mediacontent swfPlayer = new mediacontent();
-                        swfPlayer.MFId = Convert.ToInt32(row["MFID"]);
-                        swfPlayer.chapterid = Convert.ToInt32(row["MFChapterId"]);
-                        swfPlayer.topicid = Convert.ToInt32(row["MFTopicId"]);
-                        swfPlayer.MFPath = Convert.ToString(row["MFPath"]);
-                        swfPlayer.FileLength = Convert.ToInt32(row["FileLength"]);
+                        mediacontent boardWorkPage = new mediacontent();
+                        boardWorkPage.MFId = Convert.ToInt32(row["MFID"]);
+                        boardWorkPage.chapterid = Convert.ToInt32(row["MFChapterId"]);
+                        boardWorkPage.topicid = Convert.ToInt32(row["MFTopicId"]);
+                        boardWorkPage.MFPath = Convert.ToString(row["MFPath"]);
+                        boardWorkPage.FileLength = Convert.ToInt32(row["FileLength"]);
                         if (Convert.ToString(row["CreatedOn"]) != string.Empty)
                         {
-                            swfPlayer.CreatedOn = Convert.ToDateTime(row["CreatedOn"]);
+                            boardWorkPage.CreatedOn = Convert.ToDateTime(row["CreatedOn"]);
                         }
-                        mediacontent.Add(swfPlayer);
+                        mediacontent.Add(boardWorkPage);
                     }
                     if (mediacontent != null)
                     {

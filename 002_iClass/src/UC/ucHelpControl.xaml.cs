@@ -183,7 +183,7 @@ namespace iClass.UC
 
             // The thumbnail Image's Tag holds the video URL. Other senders, or a Tag that is not a
             // string, are ignored.
-            if (sender is Image border && border.Tag is string urlPath)
+            if (sender is Image thumbnail && thumbnail.Tag is string urlPath)
             {
                 OpenUrl(urlPath);
             }

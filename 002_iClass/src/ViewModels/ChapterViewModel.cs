@@ -110,11 +110,11 @@ namespace iClass.ViewModels
         /// <summary>
         /// Any network or JSON failure returns null instead of throwing.
         /// </summary>
-        private async System.Threading.Tasks.Task<DataTable> GetDataUpdate(string datakey, int subjectid)
+        private async System.Threading.Tasks.Task<DataTable> GetDataUpdate(string datakey, int dataid)
         {
             try
             {
-                string baseAddress = string.Format("https://keygen.example/web.ashx?reqt=20&datakey={0}&dataid={1}", datakey, subjectid);
+                string baseAddress = string.Format("https://keygen.example/web.ashx?reqt=20&datakey={0}&dataid={1}", datakey, dataid);
                 using (HttpClient client = new HttpClient())
                 {
                     HttpResponseMessage response = await client.GetAsync(baseAddress);

@@ -39,7 +39,7 @@ namespace iClass.ViewModels
             if (!string.IsNullOrEmpty(publication) && ChapterID == 99999)
             {
                 _topics = new ObservableCollection<TopicModel>();
-                TopicModel physicstopicbank = new TopicModel()
+                TopicModel decimalsTopic = new TopicModel()
                 {
                     TopicID = 9999,
                     TopicName = "Decimals",
@@ -49,7 +49,7 @@ namespace iClass.ViewModels
                     SWFPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.swf"),
                     SButtonVisibility = Visibility.Visible,
                 };
-                _topics.Add(physicstopicbank);
+                _topics.Add(decimalsTopic);
             }
             else
             {
@@ -98,7 +98,7 @@ namespace iClass.ViewModels
             if (!string.IsNullOrEmpty(publication) && ChapterID == 99999)
             {
                 _topics = new ObservableCollection<TopicModel>();
-                TopicModel physicstopicbank = new TopicModel()
+                TopicModel decimalsTopic = new TopicModel()
                 {
                     TopicID = 9999,
                     TopicName = "Decimals",
@@ -108,7 +108,7 @@ namespace iClass.ViewModels
                     SWFPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "01_GBEM_05_MATH_06_DECIMALS.swf"),
                     SButtonVisibility = ShowBoardWork,
                 };
-                _topics.Add(physicstopicbank);
+                _topics.Add(decimalsTopic);
             }
             else
             {
