@@ -77,8 +77,7 @@ public class CustomActions
 
             ulong availableDiskSpace = GetAvailableDiskSpace();
             // 5 × 1024³ = 5,368,709,120 bytes, matching the byte units of GetAvailableDiskSpace.
-            ulong requireDiskSpace = 5L * 1024 * 1024;
-            requireDiskSpace *= 1024;
+            ulong requireDiskSpace = 5UL * 1024 * 1024 * 1024;
             // Low disk space only warns; the method still returns true.
             if (availableDiskSpace < requireDiskSpace)
             {
