@@ -928,7 +928,7 @@ namespace iClass
                     lblStatus.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 128, 0));
                     statusTip.Tag = "Online";
                     statusTip.Content = "Internet is available.";
-                    #region Upater
+                    #region Updater
                     upw = new Form1();
                     upwtimer = new System.Windows.Forms.Timer();
                     upwtimer.Interval = 300000; // 5 minutes
