@@ -207,7 +207,7 @@ namespace iClass.Data
                 cmd.CommandText = sCmd;
                 cmd.Parameters.AddRange(parameters);
                 cmd.CommandType = CommandType.Text;
-                cmd.ExecuteReader();
+                var result = cmd.ExecuteReader();
                 licconnection.Close();
 
             }
